@@ -1,0 +1,89 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using System;
+using System.Timers;
+
+public class DailyTaskTime : MonoBehaviour
+{
+    DateTime current, next;
+    public string nextrewardticks;
+    bool once;
+    public Text time;
+    String s;
+
+    //Loading
+    public Slider loading_slider;
+    public GameObject loading_screen;
+    
+    void Start()
+    {
+        // Uses the same "nextReward" key as LevelPanelScript, so resetting either timer moves
+        // both.
+        if (PlayerPrefs.HasKey("nextReward"))
+        {
+            nextrewardticks = PlayerPrefs.GetString("nextReward");
+            next = new System.DateTime(long.Parse(nextrewardticks));
+        }
+        else
+        {
+            next = System.DateTime.Now.AddHours(24);
+            nextrewardticks = next.Ticks + "";
+            next = new System.DateTime(long.Parse(nextrewardticks));
+            PlayerPrefs.SetString("nextReward", nextrewardticks);
+        }
+    }
+
+    void Update()
+    {
+
+        current = System.DateTime.Now;
+        s = ((next - current).ToString());
+        // 9 chars of "23:59:58.1234567" gives "23:59:58.". A negative span gives e.g. "-00:00:01".
+        time.text = "Next Challenge In: " + s.Substring(0, 9);
+        // The button is re-enabled only here, each frame once the time has passed.
+        if (current >= next)
+        {
+            time.text = "Time to play!";
+            GetComponent<Button>().interactable = true;
+        }
+    }
+
+    public void DailyChallenge()
+    {
+        once = true;
+
+        // Claiming pushes the next challenge 24 hours out and disables the button until then.
+        next = System.DateTime.Now.AddHours(24);
+
+        nextrewardticks = next.Ticks + "";
+        next = new System.DateTime(long.Parse(nextrewardticks));
+        PlayerPrefs.SetString("nextReward", nextrewardticks);
+
+        GetComponent<Button>().interactable = false;
+    }
+
+    public void play()
+    {
+        PlayerPrefs.SetInt("PlayingMode",2);
+        StartCoroutine(loading());
+    }
+    IEnumerator loading()
+    {
+        // Loads build index 1.
+        AsyncOperation asy = SceneManager.LoadSceneAsync(1);
+        loading_screen.SetActive(true);
+        while (!asy.isDone)
+        {
+            // Unity's async progress stops at 0.9 until activation, so dividing by 0.9 maps it to
+            // 0 to 1.
+            float progress = Mathf.Clamp01(asy.progress / 0.9f);
+            loading_slider.value = progress;
+            Debug.Log(asy.progress);
+            yield return null;
+        }
+    }
+   
+}
