@@ -1,0 +1,8 @@
+// Stand-in for the car-controller package's settings: the two steering flags that the menu sets.
+public class RCC_Settings
+{
+    public static RCC_Settings Instance { get; } = new RCC_Settings();
+
+    public bool useAccelerometerForSteering;
+    public bool useSteeringWheelForSteering;
+}
