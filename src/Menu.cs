@@ -17,7 +17,7 @@ public class Menu : MonoBehaviour
 
     public void rbv()
     {
-        
+        AdCallerScript.watch = true;
     }
 
     private void Start()
