@@ -237,7 +237,7 @@ public class Level : MonoBehaviour
                 // Making the rigidbody kinematic stops the bus from driving on after game over.
                 GetComponent<Rigidbody>().isKinematic = true;
 
-                StopCoroutine(calculate_time());
+                yield break;
 
             }
             
