@@ -401,12 +401,9 @@ namespace UnityEngine
             building = true;
             buildList[index].build();
             building = false;
-            foreach (GameObject go in objects.Where(o => o.activeInHierarchy).ToList())
+            foreach (GameObject root in objects.Where(o => o.transform.parent == null && o.activeSelf).ToList())
             {
-                foreach (MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>().Where(b => b.enabled))
-                {
-                    behaviour.Send("OnEnable");
-                }
+                Activate(root, true);
             }
         }
     }

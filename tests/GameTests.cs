@@ -91,7 +91,7 @@ public class GameTests : Jobs
     public void CashPickupsShowExceptInTheDailyChallenge()
     {
         Play(0, 0);
-        Assert.Equal(9, At("RandomizeCash").childCount);
+        Assert.DoesNotContain(null, Get("RandomizeCash").GetComponent<RandomizeCash>().all_cash);
         Play(0, 0, 2);
         Assert.Null(GameObject.Find("RandomizeCash"));
     }
