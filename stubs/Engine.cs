@@ -149,7 +149,7 @@ namespace UnityEngine
         /// </summary>
         public void StopCoroutine(IEnumerator routine)
         {
-            foreach (Coroutine coroutine in Engine.routines.Where(c => c.routine == routine))
+            foreach (Coroutine coroutine in Engine.routines.Where(c => c.owner == this && c.routine == routine))
             {
                 coroutine.done = true;
             }
