@@ -6,15 +6,15 @@ using Xunit;
 public class GameTests : Jobs
 {
     /// <summary>
-    /// Opens the day up to the level, then picks both in the menu and waits for the typing.
+    /// Opens the day up to the level, then picks both in the menu and runs the game a while.
     /// </summary>
-    static void Play(int day, int level, int mode = 0, int lockOnDay = 0)
+    static void Play(int day, int level, int mode = 0, string wait = "wait 6")
     {
         PlayerPrefs.SetInt("DaysLock", day);
-        PlayerPrefs.SetInt("LevelsLockOnDay" + day, System.Math.Max(level, lockOnDay));
+        PlayerPrefs.SetInt("LevelsLockOnDay" + day, level);
         PlayerPrefs.SetInt("PlayingMode", mode);
         Program.Start();
-        Run("click LevelPanelScript DaySelection " + day, "click LevelPanelScript LevelSelection " + level, "wait 6");
+        Run("click LevelPanelScript DaySelection " + day, "click LevelPanelScript LevelSelection " + level, wait);
     }
 
     static Transform At(string name)
@@ -27,10 +27,7 @@ public class GameTests : Jobs
     [InlineData(1, 3, "Take tourists to city museum!")]
     public void ChosenLevelTypesItsInstructionThenCountsDown(int day, int level, string instruction)
     {
-        PlayerPrefs.SetInt("DaysLock", day);
-        PlayerPrefs.SetInt("LevelsLockOnDay" + day, level);
-        Program.Start();
-        Run("click LevelPanelScript DaySelection " + day, "click LevelPanelScript LevelSelection " + level, "wait 0.5");
+        Play(day, level, 0, "wait 0.5");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Equal(Enumerable.Range(0, 5).Select(i => i == level), Enumerable.Range(0, 5).Select(i => Get("Level" + i).activeSelf));
         Assert.StartsWith(Text("TextAnim"), instruction);
