@@ -282,7 +282,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time = Time.frameCount * Time.deltaTime;
-            foreach (MonoBehaviour behaviour in Running())
+            foreach (MonoBehaviour behaviour in Behaviours())
             {
                 if (!behaviour.started && Runs(behaviour))
                 {
@@ -290,7 +290,7 @@ namespace UnityEngine
                     behaviour.Send("Start");
                 }
             }
-            foreach (MonoBehaviour behaviour in Running())
+            foreach (MonoBehaviour behaviour in Behaviours())
             {
                 if (behaviour.started && Runs(behaviour))
                 {
@@ -336,9 +336,11 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Running()
+        // A snapshot: each behaviour is checked with Runs when its turn comes, as the pass may
+        // switch objects on or off.
+        static List<MonoBehaviour> Behaviours()
         {
-            return objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(Runs).ToList();
+            return objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
         }
 
         static bool Runs(MonoBehaviour behaviour)
