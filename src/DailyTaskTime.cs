@@ -20,11 +20,11 @@ public class DailyTaskTime : MonoBehaviour
     
     void Start()
     {
-        // Uses the same "nextReward" key as LevelPanelScript, so resetting either timer moves
-        // both.
-        if (PlayerPrefs.HasKey("nextReward"))
+        // Keeps its own "nextChallenge" key, apart from LevelPanelScript's "nextReward", so the
+        // challenge and the day timer do not move each other.
+        if (PlayerPrefs.HasKey("nextChallenge"))
         {
-            nextrewardticks = PlayerPrefs.GetString("nextReward");
+            nextrewardticks = PlayerPrefs.GetString("nextChallenge");
             next = new System.DateTime(long.Parse(nextrewardticks));
         }
         else
@@ -32,7 +32,7 @@ public class DailyTaskTime : MonoBehaviour
             next = System.DateTime.Now.AddHours(24);
             nextrewardticks = next.Ticks + "";
             next = new System.DateTime(long.Parse(nextrewardticks));
-            PlayerPrefs.SetString("nextReward", nextrewardticks);
+            PlayerPrefs.SetString("nextChallenge", nextrewardticks);
         }
     }
 
@@ -60,7 +60,7 @@ public class DailyTaskTime : MonoBehaviour
 
         nextrewardticks = next.Ticks + "";
         next = new System.DateTime(long.Parse(nextrewardticks));
-        PlayerPrefs.SetString("nextReward", nextrewardticks);
+        PlayerPrefs.SetString("nextChallenge", nextrewardticks);
 
         GetComponent<Button>().interactable = false;
     }

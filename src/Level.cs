@@ -288,7 +288,8 @@ public class Level : MonoBehaviour
         cam.SetActive(false);
          level_complete.SetActive(true);
         // If this day's saved unlock is already 4 or more, returns to scene 0. Otherwise the
-        // unlock becomes level + 1; for example, finishing level 2 stores 3.
+        // unlock rises to level + 1; for example, finishing level 2 stores 3, and a replayed
+        // earlier level keeps the higher unlock.
         if (PlayerPrefs.GetInt("LevelsLockOnDay" + day) >= 04)
         {
             SceneManager.LoadScene(0);
@@ -301,6 +302,6 @@ public class Level : MonoBehaviour
 
     public void UnlockNextLevel()
     {
-        PlayerPrefs.SetInt("LevelsLockOnDay" + day, level + 1);
+        PlayerPrefs.SetInt("LevelsLockOnDay" + day, Mathf.Max(PlayerPrefs.GetInt("LevelsLockOnDay" + day), level + 1));
     }
 }

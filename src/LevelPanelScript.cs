@@ -180,6 +180,7 @@ public class LevelPanelScript : MonoBehaviour
             PlayerPrefs.SetInt("LevelsLockOnDay" + i, 0);
         }
         SetDayLocks();
+        SetLevelLocksOnDay(CurrentDay);
     }
 
     public void UnlockEveryLevel()
@@ -190,6 +191,7 @@ public class LevelPanelScript : MonoBehaviour
             PlayerPrefs.SetInt("LevelsLockOnDay" + i, 4);
         }
         SetDayLocks();
+        SetLevelLocksOnDay(CurrentDay);
     }
 
     private void SetDayLocks()

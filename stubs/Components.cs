@@ -221,6 +221,11 @@ namespace UnityEngine
         {
             return Clamp(value, 0, 1);
         }
+
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
     }
 
     public static class Random

@@ -55,10 +55,13 @@ public class GameTests : Jobs
         Assert.Equal("Time: -1", Text("TimeText"));
     }
 
-    [Fact]
-    public void ArrivingAtAStopOpensTheDoorsThenCompletesAndUnlocksTheNextLevel()
+    [Theory]
+    [InlineData(1, 2)]
+    [InlineData(3, 3)]
+    public void ArrivingAtAStopOpensTheDoorsThenCompletesAndUnlocksTheNextLevel(int open, int unlocked)
     {
         Play(2, 1);
+        PlayerPrefs.SetInt("LevelsLockOnDay2", open);
         Run("enter Finish1");
         Assert.Equal(At("Finish1").position.ToString(), At("Level1").position.ToString());
         Assert.True(Get("RotateCam1").activeSelf && Get("Level1").GetComponent<Rigidbody>().isKinematic);
@@ -68,7 +71,7 @@ public class GameTests : Jobs
         Assert.False(Get("LevelComplete").activeSelf);
         Run("wait 0.2");
         Assert.True(Get("LevelComplete").activeSelf && !Get("RotateCam1").activeSelf);
-        Assert.Equal(2, PlayerPrefs.GetInt("LevelsLockOnDay2"));
+        Assert.Equal(unlocked, PlayerPrefs.GetInt("LevelsLockOnDay2"));
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
     }
 

@@ -207,13 +207,15 @@ public class MenuTests : Jobs
         Assert.Matches(@"^Next Challenge In: 23:59:5[89]\.$", Text("ChallengeTime"));
         Run("click DailyTaskTime play");
         Assert.False(Active("LoadingScreen"));
-        PlayerPrefs.SetString("nextReward", DateTime.Now.AddSeconds(-1).Ticks + "");
+        PlayerPrefs.SetString("nextChallenge", DateTime.Now.AddSeconds(-1).Ticks + "");
+        string dayTimer = PlayerPrefs.GetString("nextReward");
         Program.Start();
         Assert.Equal("Time to play!", Text("ChallengeTime"));
         Run("click DailyTaskTime play", "click DailyTaskTime DailyChallenge", "wait 0.07");
         Assert.True(Active("LoadingScreen") && !Interactable("DailyTaskTime"));
         Assert.Equal(2, PlayerPrefs.GetInt("PlayingMode"));
-        Assert.InRange(new DateTime(long.Parse(PlayerPrefs.GetString("nextReward"))), DateTime.Now.AddHours(23.9), DateTime.Now.AddHours(24));
+        Assert.InRange(new DateTime(long.Parse(PlayerPrefs.GetString("nextChallenge"))), DateTime.Now.AddHours(23.9), DateTime.Now.AddHours(24));
+        Assert.Equal(dayTimer, PlayerPrefs.GetString("nextReward"));
         Run("wait 0.1");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
     }
