@@ -55,7 +55,7 @@ public class Level : MonoBehaviour
         GameObject cam = GameObject.FindWithTag("StartCamera");
         // The panel is taken as the parent of the instruction text, so inst must stay a direct
         // child of that panel.
-        GameObject panel = inst.gameObject.transform.parent.gameObject;
+        GameObject panel = inst.transform.parent.gameObject;
         Destroy(cam);
         Destroy(panel);
 
@@ -260,9 +260,9 @@ public class Level : MonoBehaviour
             other.gameObject.GetComponent<MeshRenderer>().enabled = false;
             // The trigger's first child must be its camera and its second child a mesh to hide.
             // The camera is kept in cam so finish_level can switch it off.
-            cam = other.gameObject.transform.GetChild(0).transform.gameObject;
+            cam = other.transform.GetChild(0).gameObject;
             cam.SetActive(true);
-            other.transform.GetChild(1).transform.gameObject.GetComponent<MeshRenderer>().enabled = false;
+            other.transform.GetChild(1).GetComponent<MeshRenderer>().enabled = false;
             GetComponent<Rigidbody>().isKinematic = true;
             // Parking ends after 1.5 s. Other stops open the doors and set pWalk for 3 s before
             // the level ends.
@@ -290,7 +290,7 @@ public class Level : MonoBehaviour
         // If this day's saved unlock is already 4 or more, returns to scene 0. Otherwise the
         // unlock rises to level + 1; for example, finishing level 2 stores 3, and a replayed
         // earlier level keeps the higher unlock.
-        if (PlayerPrefs.GetInt("LevelsLockOnDay" + day) >= 04)
+        if (PlayerPrefs.GetInt("LevelsLockOnDay" + day) >= 4)
         {
             SceneManager.LoadScene(0);
         }

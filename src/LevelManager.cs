@@ -16,11 +16,11 @@ public class LevelManager : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("PlayingLevelPlayingDay") != i)
             {
-                levels[i].gameObject.SetActive(false);
+                levels[i].SetActive(false);
             }
             else
             {
-                levels[i].gameObject.SetActive(true);
+                levels[i].SetActive(true);
             }
         }
     }

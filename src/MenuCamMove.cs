@@ -13,6 +13,6 @@ public class MenuCamMove : MonoBehaviour
     void Update()
     {
         // Moves a fixed fraction per frame, so the camera eases in and never quite reaches CamEnd.
-        transform.position = Vector3.Lerp(transform.position, CamEnd.transform.position, Time.deltaTime * 1);
+        transform.position = Vector3.Lerp(transform.position, CamEnd.transform.position, Time.deltaTime);
     }
 }

@@ -15,7 +15,7 @@ public class RandomizeCash : MonoBehaviour
         for(int i = 0; i < all_cash.Length; i++)
         {
             hi = Random.Range(1, 10);
-            all_cash[i] = transform.GetChild(i).transform;
+            all_cash[i] = transform.GetChild(i);
             if (hi<5)
             {
                 all_cash[i].gameObject.SetActive(true);

@@ -53,11 +53,6 @@ namespace UnityEngine
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T();
