@@ -12,7 +12,7 @@ public class DailyTaskTime : MonoBehaviour
     public string nextrewardticks;
     bool once;
     public Text time;
-    String s;
+    String remaining;
 
     //Loading
     public Slider loading_slider;
@@ -40,9 +40,9 @@ public class DailyTaskTime : MonoBehaviour
     {
 
         current = System.DateTime.Now;
-        s = ((next - current).ToString());
+        remaining = ((next - current).ToString());
         // 9 chars of "23:59:58.1234567" gives "23:59:58.". A negative span gives e.g. "-00:00:01".
-        time.text = "Next Challenge In: " + s.Substring(0, 9);
+        time.text = "Next Challenge In: " + remaining.Substring(0, 9);
         // The button is re-enabled only here, each frame once the time has passed.
         if (current >= next)
         {
@@ -73,15 +73,15 @@ public class DailyTaskTime : MonoBehaviour
     IEnumerator loading()
     {
         // Loads build index 1.
-        AsyncOperation asy = SceneManager.LoadSceneAsync(1);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(1);
         loading_screen.SetActive(true);
-        while (!asy.isDone)
+        while (!operation.isDone)
         {
             // Unity's async progress stops at 0.9 until activation, so dividing by 0.9 maps it to
             // 0 to 1.
-            float progress = Mathf.Clamp01(asy.progress / 0.9f);
+            float progress = Mathf.Clamp01(operation.progress / 0.9f);
             loading_slider.value = progress;
-            Debug.Log(asy.progress);
+            Debug.Log(operation.progress);
             yield return null;
         }
     }

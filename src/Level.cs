@@ -52,11 +52,11 @@ public class Level : MonoBehaviour
         // The start camera and instruction panel stay up until TextAnim reports the message fully
         // typed, and the timer does not start before that.
         yield return new WaitWhile(() => !TextAnim.finished);
-        GameObject cam = GameObject.FindWithTag("StartCamera");
+        GameObject startCam = GameObject.FindWithTag("StartCamera");
         // The panel is taken as the parent of the instruction text, so inst must stay a direct
         // child of that panel.
         GameObject panel = inst.transform.parent.gameObject;
-        Destroy(cam);
+        Destroy(startCam);
         Destroy(panel);
 
         bg.Play();

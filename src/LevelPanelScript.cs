@@ -25,7 +25,7 @@ public class LevelPanelScript : MonoBehaviour
     private bool once;
     public Text time;
     public GameObject dayPanel;
-    bool once2;
+    bool timedUnlockDone;
 
     //Rewardd buttom
     public Button rbv;
@@ -39,7 +39,7 @@ public class LevelPanelScript : MonoBehaviour
         NotificationExample.notify.NotifyDay(3);
 
 
-        once2 = false;
+        timedUnlockDone = false;
 
         if (PlayerPrefs.HasKey("nextReward"))
         {
@@ -98,16 +98,16 @@ public class LevelPanelScript : MonoBehaviour
 
         current = System.DateTime.Now;
 
-        // once2 limits the timed unlock to once per scene load. Later frames fall into the
-        // countdown branch.
+        // timedUnlockDone limits the timed unlock to once per scene load. Later frames fall into
+        // the countdown branch.
         if (
             current >= next
-            && !once2
+            && !timedUnlockDone
         )
         {
             //here the reward granted (Unlock day challenge)
             UnlockNextDay();
-            once2 = true;
+            timedUnlockDone = true;
             SetDayLocks();
 
             time.text = "Next Reward In: 00:00:00";

@@ -119,18 +119,18 @@ public class Menu : MonoBehaviour
     {
 
         // Scene 1 is loaded by build index, so the build order matters.
-        AsyncOperation asy = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(1);
+        AsyncOperation operation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(1);
         loading_screen.SetActive(true);
 
-        while (!asy.isDone)
+        while (!operation.isDone)
         {
             // Async load progress stops at 0.9 until activation. Dividing by 0.9 maps that to 0–1;
             // for example, 0.45 shows 0.5.
-            float progress = Mathf.Clamp01(asy.progress / 0.9f);
+            float progress = Mathf.Clamp01(operation.progress / 0.9f);
            
 
             loading_slider.value = progress;
-            Debug.Log(asy.progress);
+            Debug.Log(operation.progress);
            
             yield return null;
 
@@ -147,13 +147,13 @@ public class Menu : MonoBehaviour
 
             // Shares the Play Store page built from the app identifier. This works only on Android
             // because it uses AndroidJavaClass.
-            string bundleId = "https://play.google.com/store/apps/details?id=" +Application.identifier;
+            string storeLink = "https://play.google.com/store/apps/details?id=" +Application.identifier;
             AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
             AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
             intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), message);
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), bundleId);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), storeLink);
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 

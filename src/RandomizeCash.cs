@@ -3,7 +3,7 @@ using UnityEngine;
 public class RandomizeCash : MonoBehaviour
 {
     public Transform[] all_cash;
-    int hi;
+    int roll;
     void Start()
     {
         if (PlayerPrefs.GetInt("PlayingMode")==2)
@@ -14,13 +14,13 @@ public class RandomizeCash : MonoBehaviour
         // 1–9 show a pickup, a 4 in 9 chance.
         for(int i = 0; i < all_cash.Length; i++)
         {
-            hi = Random.Range(1, 10);
+            roll = Random.Range(1, 10);
             all_cash[i] = transform.GetChild(i);
-            if (hi<5)
+            if (roll<5)
             {
                 all_cash[i].gameObject.SetActive(true);
             }
-            else if (hi>=5)
+            else if (roll>=5)
             {
                 all_cash[i].gameObject.SetActive(false);
             }
