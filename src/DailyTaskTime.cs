@@ -31,7 +31,6 @@ public class DailyTaskTime : MonoBehaviour
         {
             next = System.DateTime.Now.AddHours(24);
             nextrewardticks = next.Ticks + "";
-            next = new System.DateTime(long.Parse(nextrewardticks));
             PlayerPrefs.SetString("nextChallenge", nextrewardticks);
         }
     }
@@ -59,7 +58,6 @@ public class DailyTaskTime : MonoBehaviour
         next = System.DateTime.Now.AddHours(24);
 
         nextrewardticks = next.Ticks + "";
-        next = new System.DateTime(long.Parse(nextrewardticks));
         PlayerPrefs.SetString("nextChallenge", nextrewardticks);
 
         GetComponent<Button>().interactable = false;

@@ -55,7 +55,6 @@ public class LevelPanelScript : MonoBehaviour
             // Runs only on first launch, for the day after the currently unlocked count.
             NotificationExample.notify.NotifyNewDay(PlayerPrefs.GetInt("DaysLock") + 1);
 
-            next = new System.DateTime(long.Parse(nextrewardticks));
             PlayerPrefs.SetString("nextReward", nextrewardticks);
         }
 
