@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class GameTests : Jobs
+public class GameTests : ExampleTest
 {
     /// <summary>
     /// Opens the day up to the level, then picks both in the menu and runs the game a while.

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuTests : Jobs
+public class MenuTests : ExampleTest
 {
     static bool Active(string name)
     {

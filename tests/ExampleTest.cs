@@ -12,11 +12,11 @@ using Xunit;
 /// Starts the example with empty PlayerPrefs (a test may set some first) and drives it by its
 /// commands; the output is kept for what the game prints.
 /// </summary>
-public abstract class Jobs
+public abstract class ExampleTest
 {
     protected readonly StringWriter output = new StringWriter();
 
-    protected Jobs()
+    protected ExampleTest()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "tour-bus-tests.txt"));
         PlayerPrefs.DeleteAll();
